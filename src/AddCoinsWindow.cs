@@ -33,6 +33,8 @@ public class AddCoinsWindow : MonoBehaviour
 
     public void OnShowAds()
     {
-
+        Constant.instance.videoRewarded.RemoveAllListeners();
+        Constant.instance.videoRewarded.AddListener(() => CoinPanel.instance.AddCoins(100));
+        Constant.instance.openVideo();
     }
 }

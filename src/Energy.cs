@@ -56,6 +56,13 @@ public class Energy : MonoBehaviour
     }
     public void UseEnergy()
     {
+        energyUsage += Time.deltaTime;
+        if (energyUsage >= energyUsageTime)
+        {
+            energyUsage -= energyUsageTime;
+            energyCount = Mathf.Clamp(energyCount - 1, 0, maxEnergyCount);
+            UpdateEnergyInfo();
+        }
     }
     void RecoverEnergy()
     {
@@ -76,5 +83,8 @@ public class Energy : MonoBehaviour
     }
     public void OnClick_RecoverEnergyForADS()
     {
+        Constant.instance.videoRewarded.RemoveAllListeners();
+        Constant.instance.videoRewarded.AddListener(ADSCallBack);
+        Constant.instance.openVideo();
     }
 }

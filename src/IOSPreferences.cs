@@ -7,6 +7,8 @@ public class IOSPreferences : MonoBehaviour
 
     private void Awake()
     {
+        if (Application.platform == RuntimePlatform.IPhonePlayer)
+            Preferences();
     }
 
     /// <summary>

@@ -21,6 +21,20 @@ public class Settings : MonoBehaviour
     [SerializeField] Sprite SoundsMusicEnableSprt;
     [SerializeField] Sprite SoundsMusicDisableSprt;
 
+    /// <summary>
+    /// Applies the saved flags at launch, so the buttons and the mutes match them.
+    /// </summary>
+    void Start()
+    {
+        bool musicIsDisable = PlayerPrefs.GetInt(MusicIsDisable_saveKey, 0) != 0;
+        MusicBtnImg.sprite = musicIsDisable ? SoundsMusicDisableSprt : SoundsMusicEnableSprt;
+        SoundManager.instance.DisableMusic(musicIsDisable);
+
+        bool soundsIsDisable = PlayerPrefs.GetInt(SoundsIsDisable_saveKey, 0) != 0;
+        SoundsBtnImg.sprite = soundsIsDisable ? SoundsMusicDisableSprt : SoundsMusicEnableSprt;
+        SoundManager.instance.DisableSounds(soundsIsDisable);
+    }
+
     public void OnClick_OpenWindow()
     {
         SoundManager.instance.PlaySound(SoundManager.ChooseSound.Click);

@@ -72,9 +72,8 @@ public class SoundManager : MonoBehaviour
                 break;
         }
 
-        // While music is disabled, only the clip and volume change. DisableMusic(false) unmutes
-        // but does not start playback.
-        if (!musicIsDisable) MusicAudio.Play();
+        // Muting already silences it while music is disabled, so the clip starts either way.
+        MusicAudio.Play();
     }
 
     public void StopSound()
