@@ -5,6 +5,7 @@ using System.Linq;
 using System.Net;
 using System.Net.Http;
 using System.Net.Sockets;
+using System.Reflection;
 using System.Threading;
 using UnityEngine;
 using UnityEngine.UI;
@@ -24,10 +25,11 @@ public sealed class Game : IDisposable
     readonly StringWriter output = new StringWriter();
 
     public Game(Constant.QuDaoType channel = Constant.QuDaoType.TEST, SystemLanguage language = SystemLanguage.English,
-        RuntimePlatform platform = RuntimePlatform.Android, string content = null, bool freshPrefs = true)
+        RuntimePlatform platform = RuntimePlatform.Android, string content = null, bool freshPrefs = true, int scene = 1)
     {
         Console.SetOut(output);
         Engine.Reset();
+        CoinManager.OnCountChanged = null;
         if (freshPrefs) PlayerPrefs.UseFile(null);
         Application.systemLanguage = language;
         Application.platform = platform;
@@ -35,7 +37,7 @@ public sealed class Game : IDisposable
         NorvarixAdsUI.dataWWW = "";
         PrivacyPolicy.dataPrivacyPolicy = "";
         Scenes.Register(channel);
-        UnityEngine.SceneManagement.SceneManager.LoadScene(1);
+        UnityEngine.SceneManagement.SceneManager.LoadScene(scene);
         Wait(1 / 60f);
     }
 
@@ -58,6 +60,24 @@ public sealed class Game : IDisposable
     public static bool Open(string window) => Get<CanvasGroup>(window).alpha == 1;
     public static int Coins => int.Parse(Text("Canvas/TopPanelMenu/CoinsPanel/Count"));
     public static int Energy => int.Parse(Text("Canvas/TopPanelMenu/EnergyPanel/Count"));
+
+    /// <summary>Sets a field by name, private ones too, as a scene file would.</summary>
+    public static T Set<T>(T target, string field, object value)
+    {
+        Field(target, field).SetValue(target, value);
+        return target;
+    }
+
+    public static object Get(object target, string field) => Field(target, field).GetValue(target);
+
+    static FieldInfo Field(object target, string name)
+    {
+        for (Type t = target.GetType(); ; t = t.BaseType)
+        {
+            FieldInfo f = t.GetField(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly);
+            if (f != null) return f;
+        }
+    }
 
     public static float Distance(Color a, Color b) => Mathf.Abs(a.r - b.r) + Mathf.Abs(a.g - b.g) + Mathf.Abs(a.b - b.b);
 
@@ -90,6 +110,7 @@ public sealed class Game : IDisposable
 
     public void Dispose()
     {
+        Run("up");
         Engine.Reset();
         Console.SetOut(console);
     }
