@@ -56,6 +56,12 @@ public sealed class Game : IDisposable
     public void Down(float x = 540, float y = 960) => Run("down " + x + " " + y);
 
     public static T Get<T>(string path) where T : Component => GameObject.Find(path).GetComponent<T>();
+    public static GameObject Child(string path, string name)
+    {
+        Transform parent = GameObject.Find(path).transform;
+        return Enumerable.Range(0, parent.childCount).Select(parent.GetChild).First(t => t.gameObject.name == name).gameObject;
+    }
+
     public static string Text(string path) => Get<Text>(path).text;
     public static bool Open(string window) => Get<CanvasGroup>(window).alpha == 1;
     public static int Coins => int.Parse(Text("Canvas/TopPanelMenu/CoinsPanel/Count"));
