@@ -63,7 +63,7 @@ public sealed class Game : IDisposable
     }
 
     public static string Text(string path) => Get<Text>(path).text;
-    public static bool Open(string window) => Get<CanvasGroup>(window).alpha == 1;
+    public static bool Open(string window) => GameObject.Find(window)?.GetComponent<CanvasGroup>().alpha == 1;
     public static int Coins => int.Parse(Text("Canvas/TopPanelMenu/CoinsPanel/Count"));
     public static int Energy => int.Parse(Text("Canvas/TopPanelMenu/EnergyPanel/Count"));
 
