@@ -30,9 +30,13 @@ public static class Program
             {
                 if (!Run(words)) break;
             }
-            catch (Exception e) when (e is FormatException || e is IndexOutOfRangeException)
+            catch (Exception e) when (e is FormatException || e is IndexOutOfRangeException || e is ArgumentException)
             {
                 Console.WriteLine("? " + line);
+            }
+            catch (Exception e)
+            {
+                Debug.LogException(e);
             }
         }
         Engine.Reset();
@@ -69,7 +73,9 @@ public static class Program
                 Console.WriteLine(Tap(words[1]) ? "tapped " + words[1] : "refused " + words[1]);
                 break;
             case "slide":
-                GameObject.Find(words[1]).GetComponent<Slider>().value = Number(words[2]);
+                Slider slider = GameObject.Find(words[1])?.GetComponent<Slider>();
+                if (slider != null) slider.value = Number(words[2]);
+                else Console.WriteLine("refused " + words[1]);
                 break;
             case "wait":
                 Wait(Number(words[1]));
