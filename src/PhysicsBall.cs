@@ -55,7 +55,7 @@ public class PhysicsBall : MonoBehaviour
         }
 
         Tutorial.instance.TutorIsEnd();
-        // Energy is used once per frame while touching, so drain depends on frame rate.
+        // Energy is used once per frame while touching; UseEnergy counts the frame's time.
         Energy.instance.UseEnergy();
         if (!SoundManager.instance.IsPlaying())
         {

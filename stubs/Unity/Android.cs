@@ -10,7 +10,7 @@ namespace UnityEngine
 {
     public delegate void AndroidJavaRunnable();
 
-    public class AndroidJavaObject : IDisposable
+    public class AndroidJavaObject
     {
         internal const string Activity = "com.unity3d.player.UnityPlayerActivity";
         readonly string className;
@@ -45,8 +45,6 @@ namespace UnityEngine
 
         /// <summary>The value it was made with, so a Java string prints its text.</summary>
         public override string ToString() => args.Length > 0 ? string.Join(", ", args) : className;
-
-        public void Dispose() { }
     }
 
     public class AndroidJavaClass : AndroidJavaObject

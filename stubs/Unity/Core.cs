@@ -80,8 +80,6 @@ namespace UnityEngine
             Save();
         }
 
-        public static bool HasKey(string key) => store.Ints.ContainsKey(key) || store.Strings.ContainsKey(key);
-
         public static void DeleteKey(string key)
         {
             store.Ints.Remove(key);

@@ -200,7 +200,7 @@ namespace UnityEngine
                 return;
             }
             object wait = c.routine.Current;
-            if (wait is IEnumerator nested && !(wait is CustomYieldInstruction)) wait = StartCoroutine(c.owner, nested);
+            if (wait is IEnumerator nested) wait = StartCoroutine(c.owner, nested);
             if (wait is WaitForSeconds ws) ws.until = Time.time + ws.seconds;
             if (wait is WaitForSecondsRealtime wr) wr.until = Time.realtimeSinceStartup + wr.seconds;
             c.wait = wait;
@@ -211,7 +211,6 @@ namespace UnityEngine
             switch (wait)
             {
                 case WaitForSeconds ws: return Time.time < ws.until;
-                case WaitForSecondsRealtime wr: return Time.realtimeSinceStartup < wr.until;
                 case CustomYieldInstruction cy: return cy.keepWaiting;
                 case AsyncOperation ao: return !ao.isDone;
                 case Coroutine co: return !co.done;
@@ -328,12 +327,9 @@ namespace UnityEngine
         public WaitForSeconds(float seconds) { this.seconds = seconds; }
     }
 
-    public abstract class CustomYieldInstruction : IEnumerator
+    public abstract class CustomYieldInstruction
     {
         public abstract bool keepWaiting { get; }
-        public object Current => null;
-        public bool MoveNext() => keepWaiting;
-        public void Reset() { }
     }
 
     public sealed class WaitForSecondsRealtime : CustomYieldInstruction

@@ -33,7 +33,6 @@ namespace UnityEngine.Events
     public class UnityEvent : UnityEventBase
     {
         public void AddListener(UnityAction call) => runtime.Add(call);
-        public void RemoveListener(UnityAction call) => runtime.Remove(call);
         /// <summary>Not a runtime API: the host sets listeners as a scene file would.</summary>
         public void AddPersistentListener(UnityAction call) => persistent.Add(call);
 
@@ -47,7 +46,6 @@ namespace UnityEngine.Events
     public class UnityEvent<T0> : UnityEventBase
     {
         public void AddListener(UnityAction<T0> call) => runtime.Add(call);
-        public void RemoveListener(UnityAction<T0> call) => runtime.Remove(call);
         /// <summary>Not a runtime API: the host sets listeners as a scene file would.</summary>
         public void AddPersistentListener(UnityAction<T0> call) => persistent.Add(call);
 

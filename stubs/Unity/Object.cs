@@ -50,8 +50,6 @@ namespace UnityEngine
         /// <summary>The components of type T on active objects.</summary>
         public static T[] FindObjectsOfType<T>() where T : Object =>
             Engine.objects.Where(go => go.activeInHierarchy).SelectMany(go => go.components).OfType<T>().ToArray();
-
-        public override string ToString() => name;
     }
 
     public sealed class GameObject : Object
@@ -60,8 +58,6 @@ namespace UnityEngine
         [NonSerialized] internal bool active = true, dontDestroy, isAsset;
         public string tag = "Untagged";
         public int layer;
-
-        public GameObject() : this("New Game Object") { }
 
         public GameObject(string name, params Type[] components)
         {
@@ -169,7 +165,6 @@ namespace UnityEngine
 
         public GameObject gameObject { get => owner; internal set => owner = value; }
         public Transform transform => owner.transform;
-        public string tag => owner.tag;
         public bool CompareTag(string tag) => owner.tag == tag;
         public T GetComponent<T>() => owner.GetComponent<T>();
         public T GetComponentInChildren<T>(bool includeInactive = false) => owner.GetComponentInChildren<T>(includeInactive);

@@ -82,10 +82,8 @@ namespace UnityEngine
     public class Sprite : Object
     {
         public Texture2D texture { get; private set; }
-        public Rect rect { get; private set; }
-
         public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot) =>
-            new Sprite { texture = texture, rect = rect, name = texture?.name };
+            new Sprite { texture = texture, name = texture?.name };
     }
 
     public class Cloth : Component
@@ -101,7 +99,6 @@ namespace UnityEngine
         public string state = "";
 
         public void SetBool(string name, bool value) => bools[name] = value;
-        public bool GetBool(string name) => bools.TryGetValue(name, out bool v) && v;
         public void Play(string stateName) => state = stateName;
     }
 
@@ -180,8 +177,6 @@ namespace UnityEngine
     {
         public Vector3 point;
         public float distance;
-        public Collider collider;
-        public Transform transform => collider.transform;
     }
 
     /// <summary>A straight orthographic camera looking along +z.</summary>
@@ -268,7 +263,7 @@ namespace UnityEngine
                 {
                     float t = c.enabled ? c.Intersect(ray) : -1f;
                     if (t < 0f || t > maxDistance || (hit && t >= hitInfo.distance)) continue;
-                    hitInfo = new RaycastHit { point = ray.GetPoint(t), distance = t, collider = c };
+                    hitInfo = new RaycastHit { point = ray.GetPoint(t), distance = t };
                     hit = true;
                 }
             }

@@ -63,12 +63,9 @@ namespace UnityEngine.Networking
         public string text => System.Text.Encoding.UTF8.GetString(data);
     }
 
-    public class UnityWebRequestAsyncOperation : AsyncOperation
-    {
-        public UnityWebRequest webRequest { get; internal set; }
-    }
+    public class UnityWebRequestAsyncOperation : AsyncOperation { }
 
-    public class UnityWebRequest : IDisposable
+    public class UnityWebRequest
     {
         readonly string url;
         public int timeout;
@@ -78,7 +75,6 @@ namespace UnityEngine.Networking
         public static UnityWebRequest Get(string uri) => new UnityWebRequest(uri);
 
         public DownloadHandler downloadHandler { get; } = new DownloadHandler();
-        public long responseCode { get; private set; }
         public string error { get; private set; }
         public bool isNetworkError { get; private set; }
         public bool isHttpError { get; private set; }
@@ -86,14 +82,11 @@ namespace UnityEngine.Networking
         public UnityWebRequestAsyncOperation SendWebRequest()
         {
             (int status, string error, byte[] body) = Http.Get(url, timeout);
-            responseCode = status;
             this.error = error;
             isNetworkError = status == 0;
             isHttpError = status >= 400;
             downloadHandler.data = body;
-            return new UnityWebRequestAsyncOperation { webRequest = this, isDone = true };
+            return new UnityWebRequestAsyncOperation { isDone = true };
         }
-
-        public void Dispose() { }
     }
 }
