@@ -65,10 +65,12 @@ public class ScreenTests
         AudioSource music = Game.Get<AudioSource>("SoundManager/Music");
         Assert.True(music.mute && music.isPlaying);
         Assert.Equal("Off", Game.Get<Image>("SettingsWindow/Sound").sprite.name);
+        again.Tap("ShopBtn");
+        again.Tap("AntistressTab");
         again.Tap("SettingsBtn");
         again.Tap("SettingsWindow/Music");
         Assert.False(music.mute);
-        Assert.True(music.isPlaying);
+        Assert.True(music.isPlaying && music.clip.name == "AntistressMusic");
         Assert.Equal("On", Game.Get<Image>("SettingsWindow/Music").sprite.name);
         Assert.Equal(0, PlayerPrefs.GetInt(Settings.MusicIsDisable_saveKey));
     }

@@ -112,11 +112,22 @@ namespace UnityEngine
 
     public class AudioSource : Behaviour
     {
-        public AudioClip clip;
         public float volume = 1f;
         public bool mute, loop;
         bool playing;
         float startTime;
+        AudioClip m_Clip;
+
+        /// <summary>A new clip stops the one playing.</summary>
+        public AudioClip clip
+        {
+            get => m_Clip;
+            set
+            {
+                if (value != m_Clip) playing = false;
+                m_Clip = value;
+            }
+        }
 
         public void Play()
         {
