@@ -108,36 +108,30 @@ public static class Program
         if (selectable == null || !selectable.enabled || !selectable.IsInteractable()) return false;
         Image image = go.GetComponent<Image>();
         if (image != null && !image.enabled) return false;
-        for (Transform t = go.transform; t != null; t = t.parent)
-        {
-            CanvasGroup group = t.gameObject.GetComponent<CanvasGroup>();
-            if (group != null && !group.blocksRaycasts) return false;
-        }
+        if (Groups(go.transform).Any(g => !g.blocksRaycasts)) return false;
         if (selectable is Toggle toggle) toggle.isOn = !toggle.isOn;
-        else ((Button)selectable).onClick.Invoke();
+        else if (selectable is Button button) button.onClick.Invoke();
+        else return false;
         return true;
     }
 
     /// <summary>Each visible Text with its path, and the toy shown.</summary>
-    public static void Show()
+    static void Show()
     {
-        foreach (Text text in Visible<Text>())
+        foreach (Text text in UnityEngine.Object.FindObjectsOfType<Text>().Where(t => t.enabled && t.text != "" && !Groups(t.transform).Any(g => g.alpha == 0)))
             Console.WriteLine(Path(text.transform) + ": " + text.text);
         string toy = new[] { "Ball", "PhysicsBall", "Slime" }.FirstOrDefault(n => GameObject.Find("Toys/" + n) != null);
         Console.WriteLine("Toy: " + (toy ?? "none"));
     }
 
-    public static System.Collections.Generic.IEnumerable<T> Visible<T>() where T : Behaviour =>
-        UnityEngine.Object.FindObjectsOfType<T>().Where(c => c.enabled && !(c is Text t && t.text == "") && Shown(c.transform));
-
-    static bool Shown(Transform t)
+    /// <summary>The CanvasGroups on the object and above it.</summary>
+    static System.Collections.Generic.IEnumerable<CanvasGroup> Groups(Transform t)
     {
         for (; t != null; t = t.parent)
         {
             CanvasGroup group = t.gameObject.GetComponent<CanvasGroup>();
-            if (group != null && group.alpha == 0) return false;
+            if (group != null) yield return group;
         }
-        return true;
     }
 
     static string Path(Transform t) => t.parent == null ? t.gameObject.name : Path(t.parent) + "/" + t.gameObject.name;
