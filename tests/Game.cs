@@ -5,7 +5,6 @@ using System.Linq;
 using System.Net;
 using System.Net.Http;
 using System.Net.Sockets;
-using System.Reflection;
 using System.Threading;
 using UnityEngine;
 using UnityEngine.UI;
@@ -70,20 +69,11 @@ public sealed class Game : IDisposable
     /// <summary>Sets a field by name, private ones too, as a scene file would.</summary>
     public static T Set<T>(T target, string field, object value)
     {
-        Field(target, field).SetValue(target, value);
+        Scenes.Field(target.GetType(), field).SetValue(target, value);
         return target;
     }
 
-    public static object Get(object target, string field) => Field(target, field).GetValue(target);
-
-    static FieldInfo Field(object target, string name)
-    {
-        for (Type t = target.GetType(); ; t = t.BaseType)
-        {
-            FieldInfo f = t.GetField(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly);
-            if (f != null) return f;
-        }
-    }
+    public static object Get(object target, string field) => Scenes.Field(target.GetType(), field).GetValue(target);
 
     public static float Distance(Color a, Color b) => Mathf.Abs(a.r - b.r) + Mathf.Abs(a.g - b.g) + Mathf.Abs(a.b - b.b);
 
