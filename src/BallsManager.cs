@@ -61,10 +61,15 @@ public class BallsManager : MonoBehaviour
     int ballBtnCounter;
     int ballBtnShowTarget = 2;
     int darkBgIndex = 2;
+    Action onCountChanged;
 
     private void Awake()
     {
         instance = this;
+    }
+    void OnDestroy()
+    {
+        CoinManager.OnCountChanged -= onCountChanged;
     }
     void Start()
     {
@@ -137,8 +142,9 @@ public class BallsManager : MonoBehaviour
             CheckItemListForAffordablePrices(SlimePanelsOnlyForMoney, this.OnPlayerHasEnoughCoinsForSlimItem);
         };
         checkAllNotifications();
-        // The handler is added each time this runs and is never removed.
-        CoinManager.OnCountChanged += () => checkAllNotifications();
+        // The handler is removed again when this manager is destroyed.
+        onCountChanged = () => checkAllNotifications();
+        CoinManager.OnCountChanged += onCountChanged;
     }
 
     private BallPanel[] GetBallPanelsByCategory(Category category) => 

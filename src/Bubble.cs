@@ -52,10 +52,11 @@ public class Bubble : MonoBehaviour
     private IEnumerator Trans()
     {
 
-        // The restart in OnEnable means each re-enable starts one new loop.
+        // The restart in OnEnable means each re-enable starts one new loop. Its first pass runs
+        // before Start has taken the material, so the loop waits for it.
         for (; ; )
         {
-            if (BubblePivot)
+            if (BubblePivot && BubbleMaterial)
             {
                 if (BubblePivot.transform.localScale.x != targetSize || BubbleMaterial.color != targetColor)
                 {

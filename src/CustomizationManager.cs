@@ -113,9 +113,9 @@ public class CustomizationManager : MonoBehaviour
         PhysicsBallSliders[1].wholeNumbers = true;
         PhysicsBallSliders[1].maxValue = PhysicBallMats.Length - 1;
 
-        // The slime starts with the same Material reference as the physics ball. Until the
-        // material slider picks another, a tint set for one also shows on the other.
-        VectorGridCustomData = new VectorGridParameters(PhysicBallMats[0], 3, 0.3f);
+        // The slime starts with its own copy of the physics ball's first material, so a tint set
+        // for one does not show on the other.
+        VectorGridCustomData = new VectorGridParameters(new Material(PhysicBallMats[0]), 3, 0.3f);
         SlimeSliders[1].minValue = VectorGridParameters.ExplosiveForce_min;
         SlimeSliders[1].maxValue = VectorGridParameters.ExplosiveForce_max;
 

@@ -283,15 +283,20 @@ public static class Localizator
     /// </summary>
     public static string GetTextValue(string key)
     {
-        // Text lookup maps Russian devices to RUS and every other device to CHG, so English text
-        // is never chosen here, unlike GetSpriteValue.
+        // Text lookup maps Russian devices to RUS, Chinese devices to CHG and every other device
+        // to ENG.
         if(Application.systemLanguage == SystemLanguage.Russian)
         {
            activeLanguage = Language.RUS;
         }
-        else
+        else if (Application.systemLanguage == SystemLanguage.Chinese || Application.systemLanguage == SystemLanguage.ChineseSimplified
+            || Application.systemLanguage == SystemLanguage.ChineseTraditional)
         {
            activeLanguage = Language.CHG;
+        }
+        else
+        {
+           activeLanguage = Language.ENG;
         }
 
         // Fallback returned when the lookup throws, so callers always get a non-null string.

@@ -28,5 +28,6 @@ public class NorvarixAds : MonoBehaviour
         else {
             Debug.Log("WWW Error: " + www.error);
         }
+        www.Dispose();
     }
 }

@@ -71,11 +71,13 @@ public class NorvarixAdsUI : MonoBehaviour
         yield return www;
         if (www.error == null)
         {
-            ButtonImage.sprite = Sprite.Create(www.texture, new Rect(0, 0, www.texture.width, www.texture.height), new Vector2(0, 0));
+            Texture2D texture = www.texture;
+            ButtonImage.sprite = Sprite.Create(texture, new Rect(0, 0, texture.width, texture.height), new Vector2(0, 0));
         }
         else {
             Debug.Log("WWW Error: " + www.error);
         }
+        www.Dispose();
 		// The button is enabled even if the image failed, and then it shows its previous sprite.
 		ButtonImage.enabled = true;
 		AD.enabled = true;

@@ -27,8 +27,7 @@ public class PlasmaBall : PhysicsBall
     {
         for (int i = 0; i < touchObjs.Length; i++)
         {
-            // Reuses the base fields per finger, so hitPos keeps the last finger's value across
-            // loop steps.
+            // Reuses the base fields per finger; an inactive slot clears hitPos.
             touchObj = touchObjs[i];
             // electroLineObjs must be at least as long as touchObjs or this index throws.
             electroLineObj = electroLineObjs[i];
@@ -64,12 +63,10 @@ public class PlasmaBall : PhysicsBall
             else
             {
                 touchObj.transform.position = hidePos;
-
+                hitPos = nullPos;
             }
 
 
-            // hitPos may be left over from an earlier slot when this slot was inactive, so a line
-            // can show for an unused slot while the mouse button is down.
             if (hitPos == nullPos || !Input.GetMouseButton(0))
             {
                 electroLineObj.SetActive(false);

@@ -187,6 +187,7 @@ public class PrivacyPolicy : MonoBehaviour
             if (www.isNetworkError || www.isHttpError)
             {
                 Debug.Log(www.error);
+                www.Dispose();
                 CurrentUrl++;
 
                 if (CurrentUrl < Urls.Length)
@@ -217,11 +218,11 @@ public class PrivacyPolicy : MonoBehaviour
                     data = null;
                     Debug.Log(ex.StackTrace);
                 }
+                www.Dispose();
                 
-                if (data != null)
+                // A reply without a "privacy" text counts as none, so the next URL is tried.
+                if (data != null && !string.IsNullOrEmpty(data["privacy"]))
                 {
-                    // A missing "privacy" field leaves the text empty and no later branch runs, so
-                    // the loading text stays on screen.
                     dataPrivacyPolicy = data["privacy"];
                     print(dataPrivacyPolicy);
 

@@ -127,9 +127,8 @@ public class TouchBonusMultiplier : MonoBehaviour
     private IEnumerator ShowMultiplierValue()
     {
         MultiplierCanvasGroup.transform.localScale = targetHideScaleMultiplierGO;
-        // The non-short-circuit & stops the loop as soon as either alpha or scale reaches its
-        // target, whichever comes first.
-        while (!(MultiplierCanvasGroup.alpha == 1f) & MultiplierCanvasGroup.transform.localScale != targetShowScaleMultiplierGO)
+        // The loop runs until both alpha and scale reach their targets.
+        while (!(MultiplierCanvasGroup.alpha == 1f) | MultiplierCanvasGroup.transform.localScale != targetShowScaleMultiplierGO)
         {
             MultiplierCanvasGroup.alpha = Mathf.MoveTowards(MultiplierCanvasGroup.alpha, 1f, Time.deltaTime * MultiplierTransitionSpeed);
             MultiplierCanvasGroup.transform.localScale = Vector3.MoveTowards(MultiplierCanvasGroup.transform.localScale, targetShowScaleMultiplierGO, Time.deltaTime * MultiplierTransitionSpeed);
@@ -141,8 +140,8 @@ public class TouchBonusMultiplier : MonoBehaviour
     private IEnumerator HideMultiplierValue()
     {
 
-        // As in the show loop, the fade ends once either alpha or scale arrives.
-        while ( !(MultiplierCanvasGroup.alpha == 0f) & MultiplierCanvasGroup.transform.localScale != targetHideScaleMultiplierGO)
+        // As in the show loop, the fade ends once both alpha and scale arrive.
+        while ( !(MultiplierCanvasGroup.alpha == 0f) | MultiplierCanvasGroup.transform.localScale != targetHideScaleMultiplierGO)
         {
             MultiplierCanvasGroup.alpha = Mathf.MoveTowards(MultiplierCanvasGroup.alpha, 0f, Time.deltaTime * MultiplierTransitionSpeed);
             MultiplierCanvasGroup.transform.localScale = Vector3.MoveTowards(MultiplierCanvasGroup.transform.localScale, targetHideScaleMultiplierGO, Time.deltaTime * MultiplierTransitionSpeed);

@@ -123,6 +123,7 @@ public class UITouch : MonoBehaviour
                 {
                     toDown = false;
                     timerForUp = 0f;
+                    ButtonsAnimator.SetBool("ToDown", false);
                 }
                 touchDragDeltaDist = 0f;
             }

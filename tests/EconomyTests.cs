@@ -231,7 +231,10 @@ public class EconomyTests
         game.Wait(1);
         Assert.Equal(0, Game.Get<CanvasGroup>("Canvas/TopPanelMenu/Multiplier").alpha);
         bonus.RaiseBonus();
-        game.Wait(5.1f);
+        // At 90 frames a second the panel's scale arrives a frame before its alpha.
+        for (int frame = 0; frame < 460; frame++) Engine.RunFrame(1 / 90f);
         Assert.Equal("x2", reached.Last());
+        Assert.Equal(1, Game.Get<CanvasGroup>("Canvas/TopPanelMenu/Multiplier").alpha);
+        Assert.True(Vector3.one == Game.Get<CanvasGroup>("Canvas/TopPanelMenu/Multiplier").transform.localScale);
     }
 }

@@ -123,7 +123,7 @@ public class ScreenTests
 
     /// <summary>
     /// The second host is asked when the first has none; with no text anywhere the body shows
-    /// empty; a reply without a privacy field keeps the loading text; refusing quits.
+    /// empty; a reply without a privacy field counts as none; refusing quits.
     /// </summary>
     [Fact]
     public void ThePrivacyPolicyFallsBackAndRefusalQuits()
@@ -138,11 +138,14 @@ public class ScreenTests
             Assert.Equal("Second host", Game.Text("Scroll/Text"));
             Assert.Contains("HTTP/1.1 404", game.Output);
         }
-        File.WriteAllText(Path.Combine(second, "index.json"), "{\"other\": 1}");
+        string first = Path.Combine(content, "policy-service.example", "api", "privacy", "YOUR_APP_ID");
+        Directory.CreateDirectory(first);
+        File.WriteAllText(Path.Combine(first, "index.json"), "{\"other\": 1}");
         using (var game = new Game(content: content))
         {
             game.Wait(0.1f);
-            Assert.NotNull(GameObject.Find("PrivacyWindow/Loading"));
+            Assert.Equal("Second host", Game.Text("Scroll/Text"));
+            Assert.Null(GameObject.Find("PrivacyWindow/Loading"));
         }
         using (var game = new Game(content: ""))
         {
@@ -225,6 +228,12 @@ public class ScreenTests
             Assert.Equal("Добавить 100 баблов?", Game.Text("AddCoinsWindow/Question"));
             Assert.Equal("ПОЛИТИКА КОНФИДЕНЦИАЛЬНОСТИ", Game.Text("PrivacyWindow/Title"));
             Assert.Equal("logo_rus", Localizator.GetSpriteValue("title").name);
+        }
+        using (var game = new Game(language: SystemLanguage.English))
+        {
+            game.Wait(0.1f);
+            Assert.Equal("Settings", Game.Text("SettingsBtn/Text"));
+            Assert.Equal("Add 100 Bubbles?", Game.Text("AddCoinsWindow/Question"));
         }
         using (var game = new Game(language: SystemLanguage.Chinese))
         {

@@ -72,6 +72,9 @@ public class ToyTests
         game.Wait(0.1f);
         Assert.True(lines.All(l => !l.activeSelf));
         Assert.True(new Vector3(0, 0, -100) == touchObjs[1].transform.position);
+        game.Down();
+        game.Wait(0.1f);
+        Assert.True(lines[0].activeSelf && !lines[1].activeSelf);
     }
 
     [Fact]
@@ -87,6 +90,13 @@ public class ToyTests
         Assert.Equal("Slime0", Game.Get<MeshRenderer>("Toys/Slime").sharedMaterial.name);
         Assert.Equal(3, VectorGridCustomization.instance.ExplosiveForce);
         Assert.Equal(0.3f, VectorGridCustomization.instance.ForceRadius);
+        var buttons = (System.Collections.Generic.Dictionary<string, bool>)Game.Get(Game.Get<Animator>("Canvas/Buttons"), "bools");
+        game.Down();
+        game.Wait(0.2f);
+        Assert.True(buttons["ToDown"]);
+        game.Run("up");
+        game.Wait(1.2f);
+        Assert.False(buttons["ToDown"]);
     }
 
     [Fact]

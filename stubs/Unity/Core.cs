@@ -15,7 +15,7 @@ namespace UnityEngine
         public static void LogException(Exception exception) => Console.WriteLine(exception);
     }
 
-    public enum SystemLanguage { Chinese, English, Russian }
+    public enum SystemLanguage { Chinese, English, Russian, ChineseSimplified, ChineseTraditional }
 
     public enum RuntimePlatform { LinuxPlayer, Android, IPhonePlayer }
 

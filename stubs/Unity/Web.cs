@@ -38,7 +38,7 @@ namespace UnityEngine
         }
     }
 
-    public class WWW : CustomYieldInstruction
+    public class WWW : CustomYieldInstruction, IDisposable
     {
         public WWW(string url)
         {
@@ -48,10 +48,13 @@ namespace UnityEngine
         }
 
         public string error { get; }
-        public byte[] bytes { get; }
+        public byte[] bytes { get; private set; }
         public string text => System.Text.Encoding.UTF8.GetString(bytes);
         public Texture2D texture => Http.Texture(bytes);
         public override bool keepWaiting => false;
+
+        /// <summary>Releases the body; reading it afterwards throws.</summary>
+        public void Dispose() => bytes = null;
     }
 }
 
@@ -65,7 +68,7 @@ namespace UnityEngine.Networking
 
     public class UnityWebRequestAsyncOperation : AsyncOperation { }
 
-    public class UnityWebRequest
+    public class UnityWebRequest : IDisposable
     {
         readonly string url;
         public int timeout;
@@ -88,5 +91,8 @@ namespace UnityEngine.Networking
             downloadHandler.data = body;
             return new UnityWebRequestAsyncOperation { isDone = true };
         }
+
+        /// <summary>Releases the body; reading it afterwards throws.</summary>
+        public void Dispose() => downloadHandler.data = null;
     }
 }
