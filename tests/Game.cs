@@ -28,7 +28,6 @@ public sealed class Game : IDisposable
     {
         Console.SetOut(output);
         Engine.Reset();
-        CoinManager.OnCountChanged = null;
         if (freshPrefs) PlayerPrefs.UseFile(null);
         Application.systemLanguage = language;
         Application.platform = platform;
