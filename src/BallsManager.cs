@@ -257,7 +257,7 @@ public class BallsManager : MonoBehaviour
     /// Clears every highlight and then marks only the one at index. Index must be in range or the
     /// array access throws. Lock visuals are redrawn for all three categories afterwards.
     /// </summary>
-    void CnangeBallCategoryUI(BallPanel[] BallPanels, int index)
+    void ChangeBallCategoryUI(BallPanel[] BallPanels, int index)
     {
         for (int i = 0; i < BallPanels.Length; i++)
         {
@@ -269,7 +269,7 @@ public class BallsManager : MonoBehaviour
 
     public void ChooseBallCategory_Customization(int index)
     {
-        CnangeBallCategoryUI(BallCategoryPanels, index);
+        ChangeBallCategoryUI(BallCategoryPanels, index);
         // Shows the category CustomizationManager has stored, not the one at index. Index only
         // decides which category tab is highlighted.
         ChangeBallCategory((int)CustomizationManager.instance.categoryCurrent);
@@ -293,7 +293,7 @@ public class BallsManager : MonoBehaviour
     /// </summary>
     public void ChooseBallCategory(int index)
     {
-        CnangeBallCategoryUI(BallCategoryPanels, index);
+        ChangeBallCategoryUI(BallCategoryPanels, index);
         ChangeBallCategory(index);
 
         switch (index)
@@ -345,7 +345,7 @@ public class BallsManager : MonoBehaviour
                 BallCustomization.instance.ChangeBall(index);
             }
 
-            CnangeBallCategoryUI(BallPanels, index);
+            ChangeBallCategoryUI(BallPanels, index);
 
             if (close)
                 Window.Close();
@@ -384,7 +384,7 @@ public class BallsManager : MonoBehaviour
                 PhysicsBallCustomization.instance.ChangeBall(index);
             }
 
-            CnangeBallCategoryUI(PhysicBallPanels, index);
+            ChangeBallCategoryUI(PhysicBallPanels, index);
 
             if (close)
                 Window.Close();
@@ -425,7 +425,7 @@ public class BallsManager : MonoBehaviour
                 OnChosenBall?.Invoke(Category.slime);
                 VectorGridCustomization.instance.ChangeGrid(index);
             }
-            CnangeBallCategoryUI(SlimePanels, index);
+            ChangeBallCategoryUI(SlimePanels, index);
             if (close)
                 Window.Close();
             return;

@@ -48,7 +48,7 @@ public class CustomizationManager : MonoBehaviour
             BallBtnCanvasGrp.alpha = 1;
     }
 
-    void CnangeBallCategoryUI(int index)
+    void ChangeBallCategoryUI(int index)
     {
         for (int i = 0; i < CustomizationPanels.Length; i++)
         {
@@ -75,7 +75,7 @@ public class CustomizationManager : MonoBehaviour
         categoryCurrent = category;
 
         BallsManager.instance.ChooseBallCategory_Customization(category);
-        CnangeBallCategoryUI((int)category);
+        ChangeBallCategoryUI((int)category);
         EnableSliders(category);
         switch (category)
         {
