@@ -42,7 +42,7 @@ public class Constant : MonoBehaviour { // 单例类 提供与android交互功�
         
         // The prefab is loaded from Resources, so whatever the inspector assigned here is
         // replaced. showLoading depends on this load succeeding.
-        ironLoading = Resources.Load<GameObject>("ironLoading") as GameObject; 
+        ironLoading = Resources.Load<GameObject>("ironLoading"); 
     }
 
     void Start()

@@ -310,7 +310,7 @@ public static class Localizator
         }
         catch (System.Exception ex)
         {
-            Debug.Log(ex.StackTrace.ToString());
+            Debug.Log(ex.StackTrace);
         }
         return value;
     }
@@ -337,7 +337,7 @@ public static class Localizator
         }
         catch (System.Exception ex)
         {
-            Debug.Log(ex.StackTrace.ToString());
+            Debug.Log(ex.StackTrace);
             return null;
         }
 

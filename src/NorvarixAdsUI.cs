@@ -59,10 +59,10 @@ public class NorvarixAdsUI : MonoBehaviour
     {
 		JSONNode dataJSON = JSON.Parse(dataWWW);
 
-		Name.text = (string)dataJSON["caption"];
-		URL = (string)dataJSON["url"];
+		Name.text = dataJSON["caption"];
+		URL = dataJSON["url"];
 
-		StartCoroutine(LoadImage((string)dataJSON["image"]));
+		StartCoroutine(LoadImage(dataJSON["image"]));
 	}
 
     private IEnumerator LoadImage(string imageURL)
