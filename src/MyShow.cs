@@ -13,17 +13,17 @@ public class MyShow : MonoBehaviour
         // Hidden first, so that each case only has to decide when to show it.
         gameObject.SetActive(false);
         switch (curqudao) {
-            case "libao":;
+            case "libao":
                 if (Constant.instance.qudao == Constant.QuDaoType.HUAWEI) {
                     gameObject.SetActive(true);
                 }
                 break;
-            case "moregame":;
+            case "moregame":
                 if (Constant.instance.qudao == Constant.QuDaoType.OPPO) {
                     gameObject.SetActive(true);
                 }
                 break;
-            case "close":;
+            case "close":
                 // "close" is shown on every channel except HUAWEI and TEST.
                 if(Constant.instance.qudao == Constant.QuDaoType.HUAWEI  ||
                    Constant.instance.qudao == Constant.QuDaoType.TEST) {
@@ -32,7 +32,7 @@ public class MyShow : MonoBehaviour
                     gameObject.SetActive(true);
                 }
                 break;
-            case "yinsi":;
+            case "yinsi":
                 if (Constant.instance.qudao == Constant.QuDaoType.HUAWEI ||
                    Constant.instance.qudao == Constant.QuDaoType.TEST) {
                 }
@@ -40,14 +40,14 @@ public class MyShow : MonoBehaviour
                     gameObject.SetActive(true); 
                 }
                 break;
-            case "gonggao":;
+            case "gonggao":
                 if (Constant.instance.qudao == Constant.QuDaoType.HUAWEI) {
                 }
                 else {
                     gameObject.SetActive(true);
                 }
                 break;
-            case "kefu":;
+            case "kefu":
                 // VIVO and OPPO both show the same support text. They are exclusive, so at most
                 // one branch runs.
                 if (Constant.instance.qudao == Constant.QuDaoType.VIVO) {
