@@ -143,7 +143,7 @@ public class BallsManager : MonoBehaviour
         };
         checkAllNotifications();
         // The handler is removed again when this manager is destroyed.
-        onCountChanged = () => checkAllNotifications();
+        onCountChanged = checkAllNotifications;
         CoinManager.OnCountChanged += onCountChanged;
     }
 

@@ -80,8 +80,7 @@ public class RateWindow : MonoBehaviour
     /// </summary>
     IEnumerator _Star45()
     {
-        int waitingTime = 1;
-        yield return new WaitForSecondsRealtime(waitingTime);
+        yield return new WaitForSecondsRealtime(1);
 
         OnClick_Send();
     }

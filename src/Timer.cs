@@ -90,10 +90,7 @@ public class Timer : MonoBehaviour
         float minutes = Mathf.Clamp((int)(seconds / SECONDS_IN_MINUTE), 0, Mathf.Infinity);
         seconds -= (minutes * SECONDS_IN_MINUTE);
 
-        // Show seconds without rounding
-        float sec = seconds;
-
-        string result_seconds = (sec < 10 ? "0" + sec : sec.ToString());
+        string result_seconds = (seconds < 10 ? "0" + seconds : seconds.ToString());
 
         string min = (specialMinutes - 1).ToString();
 
@@ -119,11 +116,8 @@ public class Timer : MonoBehaviour
         float minutes = Mathf.Clamp((int)(seconds / SECONDS_IN_MINUTE), 0, Mathf.Infinity);
         seconds -= (minutes * SECONDS_IN_MINUTE);
 
-        // Show seconds without rounding
-        float sec = seconds;
-
         string result_minutes = (minutes < 10 ? "0" + minutes : minutes.ToString());
-        string result_seconds = (sec < 10 ? "0" + sec : sec.ToString());
+        string result_seconds = (seconds < 10 ? "0" + seconds : seconds.ToString());
 
         return result_minutes + ":" + result_seconds;
     }
