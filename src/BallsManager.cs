@@ -298,15 +298,15 @@ public class BallsManager : MonoBehaviour
 
         switch (index)
         {
-            case 0:
+            case (int)Category.ball:
                 BallCustomization.instance.ChangeBall();
                 SoundManager.instance.PlayMusic(SoundManager.ChooseMusic.Antistress);
                 break;
-            case 1:
+            case (int)Category.physicsBall:
                 PhysicsBallCustomization.instance.ChangeBall();
                 SoundManager.instance.PlayMusic(SoundManager.ChooseMusic.PhysicMusic);
                 break;
-            case 2:
+            case (int)Category.slime:
                 VectorGridCustomization.instance.ChangeGrid();
                 SoundManager.instance.PlayMusic(SoundManager.ChooseMusic.SlimesMusic);
                 break;
@@ -321,8 +321,8 @@ public class BallsManager : MonoBehaviour
 
     void ChangeBallCategory(int index)
     {
-        // Touch stays unlocked only for slimes (index 2). Every other category sets UITouch.Lock.
-        UITouch.Lock = !(index == 2);
+        // Touch stays unlocked only for slimes. Every other category sets UITouch.Lock.
+        UITouch.Lock = !(index == (int)Category.slime);
         for (int i = 0; i < Balls.Length; i++)
         {
             Balls[i].SetActive(false);
@@ -338,7 +338,7 @@ public class BallsManager : MonoBehaviour
     {
         if (!isOpenCheck || IsContentOpenInPlayerPrefs(index, Category.ball))
         {
-            BallCategoryPanels[0].MainImage.sprite = BallPanels[index].MainImage.sprite;
+            BallCategoryPanels[(int)Category.ball].MainImage.sprite = BallPanels[index].MainImage.sprite;
             if (BallCustomization.instance != null)
             {
                 OnChosenBall?.Invoke(Category.ball);
@@ -377,7 +377,7 @@ public class BallsManager : MonoBehaviour
     {
         if (!isOpenCheck || IsContentOpenInPlayerPrefs(index, Category.physicsBall))
         {
-            BallCategoryPanels[1].MainImage.sprite = PhysicBallPanels[index].MainImage.sprite;
+            BallCategoryPanels[(int)Category.physicsBall].MainImage.sprite = PhysicBallPanels[index].MainImage.sprite;
             if (PhysicsBallCustomization.instance != null)
             {
                 OnChosenBall?.Invoke(Category.physicsBall);
@@ -419,7 +419,7 @@ public class BallsManager : MonoBehaviour
 
         if (!isOpenCheck || IsContentOpenInPlayerPrefs(index, Category.slime))
         {
-            BallCategoryPanels[2].MainImage.sprite = SlimePanels[index].MainImage.sprite;
+            BallCategoryPanels[(int)Category.slime].MainImage.sprite = SlimePanels[index].MainImage.sprite;
             if (VectorGridCustomization.instance != null)
             {
                 OnChosenBall?.Invoke(Category.slime);
