@@ -13,8 +13,7 @@ public class PricePanel : MonoBehaviour
                 canvasGroup = GetComponent<CanvasGroup>();
             }
             // Values are clamped to 0..1, so 1.5 becomes 1 and -0.2 becomes 0.
-            float alpha = Mathf.Clamp01(value);
-            canvasGroup.alpha = alpha;
+            canvasGroup.alpha = Mathf.Clamp01(value);
         }
     }
     private CanvasGroup canvasGroup;
